@@ -117,7 +117,7 @@ if( GameObject.Find("UserData(Clone)" ))
 		
 		bonus_collect1.SetActive(false);
 		
-		BonusTime1.text=	PlayerPrefs.GetString("BonusTime1");
+		BonusTime1.text=	PlayerPrefs.GetString("BonusTime1", "0");
 		// find the User profile
 		userData1=GameObject.Find("UserData(Clone)").GetComponent<UserData>();
 		

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum PayoutOrder { left2Right, fromRight }
-
 [Serializable]
 [ExecuteInEditMode]
 
@@ -473,7 +471,7 @@ public class RullRecGame : MonoBehaviour
 			
 			PayoutInfo tempPayout = new PayoutInfo();
 			
-			if (payoutOrder == PayoutOrder.left2Right)
+			if (payoutOrder == PayoutOrder.fromLeft)
 			{
 				if (iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [0]]].iconType != IconInfo.IconType.Wild) tempPayout.ID = faceIcons [linesInfo.lineInfo [l].lineNumbers [0]];
 				if(iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [0]]].iconType == IconInfo.IconType.Wild)
@@ -504,7 +502,7 @@ public class RullRecGame : MonoBehaviour
 					tempPayout.amount += 1;
 					
 					//payout 약속에 벗어났을 경우 처리.
-					if(payoutOrder == PayoutOrder.left2Right && (i < 4)&& tempPayout.ID != faceIcons [linesInfo.lineInfo [l].lineNumbers [i+1]] &&
+					if(payoutOrder == PayoutOrder.fromLeft && (i < 4)&& tempPayout.ID != faceIcons [linesInfo.lineInfo [l].lineNumbers [i+1]] &&
 					   iconInfo[faceIcons[linesInfo.lineInfo[l].lineNumbers[i+1]]].iconType!= IconInfo.IconType.Wild)//왼->오 방식의 i==4 의 경우도 고려
 					{
 						i = 4;
@@ -559,7 +557,7 @@ public class RullRecGame : MonoBehaviour
 				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xTwo*betAmounts[(int)currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[2];
-				if (payoutOrder == PayoutOrder.left2Right)
+				if (payoutOrder == PayoutOrder.fromLeft)
 				{
 					linesInfo.lineInfo[l].winningIconIDs[0] = (int)linesInfo.lineInfo[l].LineNumbers.firstReel;
 					linesInfo.lineInfo[l].winningIconIDs[1] = (int)linesInfo.lineInfo[l].LineNumbers.secondReel;
@@ -578,7 +576,7 @@ public class RullRecGame : MonoBehaviour
 				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xThree*betAmounts[(int)currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[3];
-				if (payoutOrder == PayoutOrder.left2Right)
+				if (payoutOrder == PayoutOrder.fromLeft)
 				{
 					linesInfo.lineInfo[l].winningIconIDs[0] = (int)linesInfo.lineInfo[l].LineNumbers.firstReel;
 					linesInfo.lineInfo[l].winningIconIDs[1] = (int)linesInfo.lineInfo[l].LineNumbers.secondReel;
@@ -599,7 +597,7 @@ public class RullRecGame : MonoBehaviour
 				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xFour*betAmounts[(int)currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[4];
-				if (payoutOrder == PayoutOrder.left2Right)
+				if (payoutOrder == PayoutOrder.fromLeft)
 				{
 					linesInfo.lineInfo[l].winningIconIDs[0] = (int)linesInfo.lineInfo[l].LineNumbers.firstReel;
 					linesInfo.lineInfo[l].winningIconIDs[1] = (int)linesInfo.lineInfo[l].LineNumbers.secondReel;
@@ -621,7 +619,7 @@ public class RullRecGame : MonoBehaviour
 				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xFive*betAmounts[(int)currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[5];
-				if (payoutOrder == PayoutOrder.left2Right)
+				if (payoutOrder == PayoutOrder.fromLeft)
 				{
 					linesInfo.lineInfo[l].winningIconIDs[0] = (int)linesInfo.lineInfo[l].LineNumbers.firstReel;
 					linesInfo.lineInfo[l].winningIconIDs[1] = (int)linesInfo.lineInfo[l].LineNumbers.secondReel;
@@ -669,7 +667,7 @@ public class RullRecGame : MonoBehaviour
 					for(int i = 0; i < lines.winningIconIDs.Length; i++)
 					{
 						
-						if (payoutOrder == PayoutOrder.left2Right)reelInfo[i].slotOrder[reelInfo[i].slotOrder.Length-1-lines.winningIconIDs[i]].canAnimate = true;
+						if (payoutOrder == PayoutOrder.fromLeft)reelInfo[i].slotOrder[reelInfo[i].slotOrder.Length-1-lines.winningIconIDs[i]].canAnimate = true;
 						if (payoutOrder == PayoutOrder.fromRight) reelInfo[4-i].slotOrder[reelInfo[4-i].slotOrder.Length-1-lines.winningIconIDs[i]].canAnimate = true;
 					}
 					lines.winningIconIDs = new int[0];

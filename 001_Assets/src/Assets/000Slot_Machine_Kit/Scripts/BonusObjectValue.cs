@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BonusObjectValue : MonoBehaviour
+{
+	public float Value;
+	public bool displayValue;
+}

@@ -1,0 +1,11 @@
+using System;
+
+public static class Program
+{
+	public static void Main()
+	{
+		Host.Start();
+		string line;
+		while ((line = Console.ReadLine()) != null && Host.Execute(line, Console.Out)) { }
+	}
+}
