@@ -17,15 +17,21 @@ public static class LobbyScene
 		GameObject gachaButton = Button("CoinGacha", main, -2.5f, -3.8f, 0), gift = Button("GiftBonus", main, 0, -3.8f, 0);
 
 		GameObject shop = Hidden(Obj("buycoin_manager", null, 0, 0, -1));
-		void Charge(GameObject b, GameObject close) { Add<charge_buy>(b, c => { c.buycoin_manager = shop; c.close_manager = close; c.LobbyState = lobbyState; }); }
+		void Charge(GameObject b, GameObject close, GameObject popup = null) { Add<charge_buy>(b, c => { c.buycoin_manager = popup ?? shop; c.close_manager = close; c.LobbyState = lobbyState; }); }
 		Charge(shopButton, main);
 		Charge(Button("buycoin_bg", shop, 0, 0, -1, 13.4f, 10), main);
 		Text("buycoin_text", shop, 3, 3.2f, -3, "0");
 		string[] buys = { "buycoin_button", "sale_button", "bigsale_button", "fullsale_button" };
 		for (int i = 0; i < buys.Length; i++) Charge(Button(buys[i], shop, 3, 2.2f - 1.2f * i, -3, 2.4f, 0.8f), main);
 		Charge(Button("freecoin", shop, 3, -2.8f, -3, 2.4f, 0.8f), shop);
+		GameObject vip = Hidden(Obj("vip_manager", null, 0, 0, -1)), sale = Hidden(Obj("sale_manager", null, 0, 0, -1));
+		Charge(Button("vip_icon", main, 5, 2.4f, 0), main, vip);
+		Charge(Button("vip_bg", vip, 0, 0, -1, 13.4f, 10), main, vip);
+		Charge(Button("vip_join", vip, 0, -2, -3, 2.4f, 0.8f), main, vip);
+		Charge(Button("buy_game", main, 5, 1.2f, 0), main, sale);
+		Charge(Button("sale_bg", sale, 0, 0, -1, 13.4f, 10), main, sale);
 
-		GameObject roulette = Hidden(Obj("rullrec_manager", null, 0, 0, -1)), hourly = Hidden(Obj("bonus_manager", null, 0, 0, -1));
+		GameObject roulette = Hidden(Obj("rullrec_manager", null, 0, 0, -1));
 		void Bonus(GameObject b, GameObject reward, TextMesh prize)
 		{
 			Add<bonus_ok>(b, c => { c.bonus_time = bonusTime; c.reward_manager = reward; c.slot_icon = main; c.Button_click = click; c.Audio = audio; c.special_bonus = prize; c.buy_manager = shop; });
@@ -38,10 +44,11 @@ public static class LobbyScene
 		Add<doublechance>(Button("doublechance", offer, -3, 2.6f, -3, 2.4f, 1), d => d.double_manager = offer);
 		Add<rullrec>(Button("rullrec", roulette, 3, 0.8f, -2, 3, 3), r => { r.reward_manager = reward; r.double_manager = offer; r.special_bonus = prize; });
 
-		GameObject collect = Button("bonus_collect", hourly, 2, -1.5f, -3);
-		TextMesh countdown = Text("bonus_coin", hourly, 2, -0.5f, -3, "");
-		Bonus(collect, hourly, null);
-		Bonus(special, hourly, null);
+		// The hourly bonus sits in the roulette's panel, which "SpecialBonus" reopens.
+		GameObject collect = Button("bonus_collect", roulette, -3, -1.5f, -3);
+		TextMesh countdown = Text("bonus_coin", roulette, -3, -0.5f, -3, "");
+		Bonus(collect, roulette, null);
+		Bonus(special, roulette, null);
 
 		GameObject gachaPopup = Hidden(Obj("gacha_popup", null, 0, 0, -1)), result = Hidden(Obj("gacha_result", null, 2, 0, -3));
 		GameObject coinAnimation = Picture("gacha_coin_manager", gachaPopup, 2, 0.5f, -3, 2, 2), gachaReward = Hidden(Obj("gacha_reward", gachaPopup, 2, 0, -3));
@@ -53,6 +60,7 @@ public static class LobbyScene
 		Gacha(gachaButton, gachaPopup, gachaReward);
 		Gacha(coinAnimation, gachaPopup, gachaReward);
 		Gacha(Button("gacha_cancel", gachaPopup, 5.5f, -3.8f, -3), gachaPopup, gachaReward);
+		for (int i = 1; i <= 3; i++) Gacha(Button("gacha_box" + i, gachaReward, 2.4f * i - 2.8f, -0.8f, -3), gachaPopup, gachaReward);
 		Text("gacha_offer", gachaReward, 2, 1, -3, "5,000,000 $");
 		Gacha(Button("gacha_inapp_ok", gachaReward, 1, -2.5f, -3), gachaPopup, result);
 		Gacha(Button("gacha_inapp_cancel", gachaReward, 3.5f, -2.5f, -3), gachaPopup, result);
@@ -63,13 +71,16 @@ public static class LobbyScene
 		Button("notice_popup", notice, 2, 1.2f, -3, 4, 2).AddComponent<notice_popup>();
 		TextMesh bet = Text("bet_value", betting, 2, 1, -3, "0");
 		GameObject gamble = Build.Gamble(2.5f, 0, -3, main, audio, out TextMesh stake);
-		void Bet(GameObject b, GameObject active) { Add<lobby_betting>(b, l => { l.reward_value = bet; l.gemble_total_value = stake; l.gemble_popup = betting; l.active_manager = active; }); }
+		void Bet(GameObject b, GameObject active, GameObject popup = null) { Add<lobby_betting>(b, l => { l.reward_value = bet; l.gemble_total_value = stake; l.gemble_popup = popup ?? betting; l.active_manager = active; }); }
 		Bet(gift, main);
 		Bet(Button("notice_ok", notice, 2, -2, -3), notice);
 		Bet(Button("left_button", betting, 0.5f, -0.5f, -3), main);
 		Bet(Button("right_button", betting, 3.5f, -0.5f, -3), main);
 		Bet(Button("gemble_ok", betting, 1, -2.5f, -3), gamble);
 		Bet(Button("cancel", betting, 3, -2.5f, -3), main);
+		GameObject replay = Hidden(Obj("replay_manager", null, 2.5f, 0, -5));
+		Bet(Button("replay_ok", replay, 1.5f, -1, -6), main, replay);
+		Bet(Button("replay_cancel", replay, 3.5f, -1, -6), main, replay);
 
 		GameObject candyEvent = Hidden(Text("candy_event_manager", null, 0, 2, -3, "Candy event").gameObject);
 		GameObject loading = Hidden(Text("loading", null, 0, 0, -3, "Loading...").gameObject);

@@ -7,6 +7,7 @@ public static class VegasSlotsScene
 	public static void Load()
 	{
 		SlotParts s = new SlotParts(-1, 2.2f, 2, new[] { 2f, 0, -2f }, -6.6f, 4.6f);
+		foreach (IconInfo icon in s.Icons) icon.spriteAnimation = new[] { icon.sprite, new Sprite(2, 2) { name = icon.Name + " lit" } };
 		float x = s.X, y = s.Y;
 		GameObject auto = Hidden(Obj("auto_manager", null, x, y)), start = Obj("auto_start_manager", null, x, y), stop = Hidden(Obj("auto_stop_manager", null, x, y));
 		Add<charge_buy>(Button("setting", start, s.SlotX(8), s.ButtonY, 0), c => { c.buycoin_manager = auto; c.close_manager = start; c.active_manager = stop; });

@@ -112,7 +112,10 @@ public class DropSlots : MonoBehaviour
         bool aBool = true;
         
         if (Input.GetMouseButtonDown(0))
-            Click(Input.mousePosition);
+            if (showPayTable)
+                showPayTable = false;
+            else
+                Click(Input.mousePosition);
         
         if (Input.touchCount > 0 && !touching)
         {
@@ -541,6 +544,7 @@ public class DropSlots : MonoBehaviour
                             //Remove player coingage and update text.
                             userData.coins = userData.coins - Deduction;
                             userData.fluxCoins = userData.coins;
+                            PlayerPrefs.SetFloat("Coins", userData.coins);
                             userData.AddExperience(betAmounts[currentBet] * lineCount);
                             
                             UpdateText();
@@ -1230,6 +1234,12 @@ public class DropSlots : MonoBehaviour
             int lNum = i + 1;
             GUI.color = Color.black;
             GUI.Label(new Rect(aVector2.x - linesInfo.lineBoxSize.x / 2, aVector2.y - linesInfo.lineBoxSize.y / 2, linesInfo.lineBoxSize.x, linesInfo.lineBoxSize.y), lNum.ToString());
+        }
+        
+        if (showPayTable)
+        {
+            GUI.color = Color.white;
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), payTableImage);
         }
     }
 }

@@ -192,6 +192,8 @@ public class VegasSlots : MonoBehaviour{
 
         if (Input.GetMouseButtonDown(0) && !inBonusGame)
             Click(Input.mousePosition);
+        else if (Input.GetMouseButtonDown(0))
+            ClickBonus(Input.mousePosition);
 
         if (Input.touchCount > 0 && !touching)
             if (Input.GetTouch(0).phase == TouchPhase.Began && !touching)
@@ -996,6 +998,15 @@ public class VegasSlots : MonoBehaviour{
         BonusLuckyBox[4].SetActive(true);
         BonusLuckyBox[5].SetActive(true);
         BonusLuckyBox[6].SetActive(true);
+        RandomArrangement(bonusInfo.winningAmounts);
+        for (int i = 0; i < bonusInfo.bonusItemInfo.Length; i++)
+        {
+            bonusInfo.bonusItemInfo[i].@object.GetComponent<BonusObjectValue>().Value = bonusInfo.winningAmounts[i];
+            bonusInfo.bonusItemInfo[i].@object.collider.enabled = true;
+            bonusInfo.bonusItemInfo[i].@object.renderer.enabled = true;
+        }
+        bonusInfo.bonusInfoParent.SetActive(true);
+        bonusInfo.bonusAmountText.text = picks.ToString();
         
     }
 
@@ -1059,6 +1070,7 @@ public class VegasSlots : MonoBehaviour{
         displayWinningEffects = true;
         bonusWinnings = 0;
         UpdateText();
+        BonusGameManager.SetActive(false);
 
 
         yield return new WaitForSeconds(1);
