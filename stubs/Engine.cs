@@ -19,6 +19,7 @@ namespace UnityEngine
 		static readonly List<Call> invokes = new List<Call>();
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 		internal static string pendingLevel;
 		static bool loading;
 		static int frame;
@@ -213,9 +214,10 @@ namespace UnityEngine
 
 		internal static Type TypeNamed(string name)
 		{
+			if (types.TryGetValue(name, out Type known)) return known;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 				foreach (Type t in a.GetTypes())
-					if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+					if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return types[name] = t;
 			throw new ArgumentException("no component type named " + name);
 		}
 
