@@ -9,7 +9,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + Engine.Number(x) + ", " + Engine.Number(y) + ")"; }
 	}
 
 	public struct Vector3
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public override string ToString() { return "(" + Engine.Number(x) + ", " + Engine.Number(y) + ", " + Engine.Number(z) + ")"; }
 	}
 
 	public struct Quaternion
@@ -79,7 +77,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider ? collider.transform : null; } }
-		public float distance { get; internal set; }
 	}
 
 	public struct Bounds

@@ -77,7 +77,6 @@ namespace UnityEngine
 						{
 							best = t;
 							hit.collider = box;
-							hit.distance = t;
 						}
 			return hit.collider;
 		}
