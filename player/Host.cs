@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Text.Json;
 using System.Threading;
 using UnityEngine;
 
@@ -49,6 +50,38 @@ public static class Host
 
 	// A screen point as Input.mousePosition has it: y from the bottom.
 	public static void Click(float x, float y) { Engine.Click(new Vector2(x, y)); }
+
+	// The left button down at the first screen point, held for frames of 1/60 s while the pointer moves straight to the second, and up there.
+	public static void Drag(Vector2 from, Vector2 to)
+	{
+		const int steps = 6;
+		Engine.Mouse(from, true);
+		Engine.Frame(FrameTime);
+		for (int i = 1; i <= steps; i++)
+		{
+			Engine.Mouse(new Vector2(Mathf.Lerp(from.x, to.x, (float)i / steps), Mathf.Lerp(from.y, to.y, (float)i / steps)), true);
+			Engine.Frame(FrameTime);
+		}
+		Engine.Mouse(to, false);
+		Engine.Frame(FrameTime);
+	}
+
+	// PlayerPrefs as a file keeps them between starts: JSON, each key with its type (int, float or string) and its value.
+	public static void LoadPrefs(string path)
+	{
+		if (!File.Exists(path)) return;
+		foreach (KeyValuePair<string, string[]> p in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(path)))
+			Engine.Prefs[p.Key] = p.Value[0] == "int" ? int.Parse(p.Value[1], CultureInfo.InvariantCulture) : p.Value[0] == "float" ? float.Parse(p.Value[1], CultureInfo.InvariantCulture) : (object)p.Value[1];
+	}
+
+	public static void SavePrefs(string path)
+	{
+		Dictionary<string, string[]> saved = new Dictionary<string, string[]>();
+		foreach (KeyValuePair<string, object> p in Engine.Prefs)
+			saved[p.Key] = new[] { p.Value is int ? "int" : p.Value is float ? "float" : "string", Convert.ToString(p.Value, CultureInfo.InvariantCulture) };
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		File.WriteAllText(path, JsonSerializer.Serialize(saved));
+	}
 
 	// Frames of 1/60 s for that long of game time; paced, each frame waits for the real clock.
 	public static void Wait(float seconds, bool paced)
@@ -103,6 +136,9 @@ public static class Host
 				return true;
 			case "click" when xy.Length == 2 && Number(xy[0], out float x) && Number(xy[1], out float y):
 				Click(x, y);
+				return true;
+			case "drag" when xy.Length == 4 && Number(xy[0], out float x1) && Number(xy[1], out float y1) && Number(xy[2], out float x2) && Number(xy[3], out float y2):
+				Drag(new Vector2(x1, y1), new Vector2(x2, y2));
 				return true;
 			case "click" when rest.Length > 0:
 				if (!Click(rest)) output.WriteLine("error: no active object with a collider named " + rest);

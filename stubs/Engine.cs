@@ -31,6 +31,8 @@ namespace UnityEngine
 		public static readonly List<string> Drawn = new List<string>();
 		/// <summary>The live scene objects, in the order they were made.</summary>
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
+		/// <summary>PlayerPrefs by key, each an int, a float or a string: Unity keeps them on disk, the host loads and saves them.</summary>
+		public static IDictionary<string, object> Prefs { get { return PlayerPrefs.values; } }
 
 		public static void Register(string scene, Action build) { scenes[scene] = build; }
 

@@ -97,7 +97,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random generator = new System.Random(0);
+		static System.Random generator = new System.Random(Environment.TickCount);
 		public static int seed { set { generator = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -69,17 +70,30 @@ public class LobbyTests : Play
 	{
 		Profile(5000);
 		Enter("Lobby");
-		Engine.Mouse(new Vector2(500, 300), true);
-		Engine.Frame(0.03f);
-		Engine.Mouse(new Vector2(400, 300), true);
-		Engine.Frame(0.03f);
-		Assert.True(Drew("texture VegasSlots -80 250 100 100"));
-		Engine.Mouse(new Vector2(700, 300), true);
-		Engine.Frame(0.03f);
+		Host.Execute("drag 500 300 400 300", log);
+		Assert.True(Drew("texture VegasSlots -329 250 100 100"));
+		Host.Execute("drag 400 300 700 300", log);
 		Assert.True(Drew("texture VegasSlots 20 250 100 100"));
-		Engine.Mouse(new Vector2(700, 300), false);
-		Engine.Frame(0.03f);
 		Assert.Equal("Lobby", Application.loadedLevelName);
+		NoScriptThrew();
+	}
+
+	[Fact]
+	public void TheProfileSavedAtTheLastStopSkipsTodaysRewardAndKeepsCoinsLevelAndBonusTime()
+	{
+		Profile(1234.5f, 2);
+		PlayerPrefs.SetString("BonusTime1", (DateTime.Now.Ticks + TimeSpan.FromMinutes(30).Ticks).ToString());
+		string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+		Host.SavePrefs(Path.Combine(folder, "PlayerPrefs"));
+		Engine.Reset(7);
+		Host.LoadPrefs(Path.Combine(folder, "PlayerPrefs"));
+		Directory.Delete(folder, true);
+		Enter("Lobby");
+		Assert.True(Shown("slot_icon_manager"));
+		Assert.Equal(Coins(1234.5f), Text("cointext"));
+		Assert.Equal("2", Text("leveltext"));
+		Click("SpecialBonus");
+		Assert.StartsWith("0 h 29 m ", Text("bonus_coin"));
 		NoScriptThrew();
 	}
 
