@@ -13,8 +13,6 @@ public class SlotParts
 		("Wild", IconInfo.IconType.Wild, IconInfo.Frequency.Rare, 1, 25, 100, 500),
 		("Scatter", IconInfo.IconType.Scatter, IconInfo.Frequency.Rare, 0, 0, 0, 0),
 		("Bonus", IconInfo.IconType.Bonus, IconInfo.Frequency.LessCommon, 0, 0, 0, 0),
-		// last: the machines draw icons with Random.Range(0, Length - 1), so it never lands
-		("Bar", IconInfo.IconType.Normal, IconInfo.Frequency.Rare, 0, 15, 50, 150),
 	};
 	static readonly string[] Paylines = { "MMMMM", "TTTTT", "BBBBB", "TMBMT", "BMTMB", "TTMBB", "BBMTT", "MTTTM", "MBBBM" };
 	static readonly string[] SoundNames = { "spin", "reel_stop", "scatter", "bonus", "explode", "win", "bonus_pick", "bonus_end" };

@@ -161,7 +161,7 @@ public class LobbyTests : Play
 		Click("rullrec");
 		Assert.False(Shown("double_manager"));
 		Engine.Run(4.5f);
-		Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("TripleChance"));
+		Assert.Equal(Today, PlayerPrefs.GetInt("TripleChance"));
 		Assert.Equal("1250", Text("special_bonus"));
 		Click("s_ok");
 		Assert.Equal(6250f, Stored);
@@ -406,7 +406,7 @@ public class LobbyTests : Play
 		Assert.False(Shown("reward_type"));
 		Assert.True(Shown("luckybox"));
 		Click("dally");
-		Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("DallyTime"));
+		Assert.Equal(Today, PlayerPrefs.GetInt("DallyTime"));
 		Assert.Equal("2000", Text("reward_value"));
 		Click("ok");
 		Assert.Equal("Lobby", Application.loadedLevelName);

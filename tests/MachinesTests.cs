@@ -253,6 +253,34 @@ public class MachinesTests : Play
 		NoScriptThrew();
 	}
 
+	// Seed 49 read from the right wins 7 on lines that take all three symbols of the right column; it refills, the new board pays 3, and the spin ends.
+	[Fact]
+	public void CascadeThatEmptiesTheRightColumnRefillsItAndEndsTheSpin()
+	{
+		Drop(49).payoutOrder = PayoutOrder.fromRight;
+		Click("Spin");
+		Engine.Run(3.1f);
+		Assert.Equal(998f, Coins);
+		Assert.All(Column(4), g => Assert.False(g));
+		Engine.Run(2);
+		Assert.All(Column(4), g => Assert.True(g));
+		Assert.Equal(1001f, Coins);
+		Engine.Run(2.5f);
+		Assert.True(Lit("Spin"));
+		NoScriptThrew();
+	}
+
+	[Fact]
+	public void DropSlotsDealsEveryIconOfItsTableTheLastToo()
+	{
+		DropSlots d = Drop(0);
+		string[] dealt = Board().SelectMany(c => c).Select(g => g.name).ToArray();
+		Click("Spin");
+		Engine.Run(3);
+		Assert.Equal(d.iconInfo.Select(i => i.Name).OrderBy(n => n), dealt.Concat(Board().SelectMany(c => c).Select(g => g.name)).Distinct().OrderBy(n => n));
+		NoScriptThrew();
+	}
+
 	// Seed 27 wins 12 (four lemons) on a line read from the right and nothing from the left; only winning symbols explode.
 	[Theory]
 	[InlineData(PayoutOrder.fromLeft, 991, false)]

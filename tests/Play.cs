@@ -26,11 +26,14 @@ public abstract class Play : IDisposable
 		rullrec.inapp_success = false;
 	}
 
+	// Today as the lobby stores the daily reward and roulette: days since the calendar's start.
+	protected static int Today { get { return (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay); } }
+
 	// A profile that has had today's daily reward and roulette, with no level-up near.
 	protected static void Profile(float coins, int level = 1, float experienceToLevel = 1000000)
 	{
-		PlayerPrefs.SetInt("DallyTime", DateTime.Now.Day);
-		PlayerPrefs.SetInt("TripleChance", DateTime.Now.Day);
+		PlayerPrefs.SetInt("DallyTime", Today);
+		PlayerPrefs.SetInt("TripleChance", Today);
 		PlayerPrefs.SetInt("FunCheck", 1);
 		PlayerPrefs.SetFloat("Coins", coins);
 		PlayerPrefs.SetInt("Level", level);

@@ -54,6 +54,15 @@ public class VegasSlotsTests : Play
 	}
 
 	[Fact]
+	public void ReelsHoldEveryIconOfTheTableTheLastToo()
+	{
+		Profile(1000);
+		Enter("VegasSlots");
+		Assert.Equal(Machine.iconInfo.Select(i => i.Name).OrderBy(n => n), Machine.reelInfo.SelectMany(r => r.slotOrder).Select(o => o.sprite.GetComponent<SpriteRenderer>().sprite.name).Distinct().OrderBy(n => n));
+		NoScriptThrew();
+	}
+
+	[Fact]
 	public void SpinWithTooFewCoinsDoesNothing()
 	{
 		Profile(8);
@@ -185,6 +194,9 @@ public class VegasSlotsTests : Play
 	{
 		Spin(seed);
 		RunUntil(() => Shown("BonusWord"));
+		float coins = Coins;
+		Click("Spin");
+		Assert.Equal(coins, Coins);
 		Engine.Run(2.9f);
 		Assert.False(Shown("BonusGameManager"));
 		Engine.Run(0.3f);
@@ -199,6 +211,8 @@ public class VegasSlotsTests : Play
 			Click("LuckyBox" + i);
 			Assert.Equal((picks - i).ToString(), Text("bonus_left"));
 		}
+		Click("LuckyBox" + (picks + 1));
+		Assert.Equal("0", Text("bonus_left"));
 		Engine.Run(4.5f);
 		Assert.False(Shown("BonusGameManager"));
 		Assert.Equal(won.ToString(), Text("TotalWin"));
@@ -211,6 +225,7 @@ public class VegasSlotsTests : Play
 		Profile(1000);
 		Enter("VegasSlots");
 		float won = BonusRound(745, 4); // middle row Bonus Bonus Bonus Bonus Lemon
+		Assert.Equal(new[] { 150f, 500, 75, 100, 50, 25, 250 }, Enumerable.Range(1, 7).Select(i => Any("LuckyBox" + i).GetComponent<BonusObjectValue>().Value)); // 75 and 100 kept their boxes
 		Assert.Equal(991 + won, Coins);
 		won += BonusRound(3, 3); // top row Lemon Bonus Lemon Bonus Bonus
 		Assert.Equal(982 + won, Coins);

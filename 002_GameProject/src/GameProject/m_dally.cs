@@ -59,7 +59,7 @@ public class dally : MonoBehaviour {
 				luckybox2.SetActive(false);
 				reward_obj.SetActive(true);
 			}
-			PlayerPrefs.SetInt("DallyTime", System.DateTime.Now.Day);
+			PlayerPrefs.SetInt("DallyTime", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay));
 		}
 	}
 }

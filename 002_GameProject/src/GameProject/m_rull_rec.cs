@@ -16,8 +16,8 @@ public class rullrec : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if(PlayerPrefs.GetInt("TripleChance") != System.DateTime.Now.Day) {
-			PlayerPrefs.SetInt("TripleChance", System.DateTime.Now.Day);
+		if(PlayerPrefs.GetInt("TripleChance") != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay)) {
+			PlayerPrefs.SetInt("TripleChance", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay));
 			start = true;
 			rand_count = Random.Range(2, 4);
 			cnt = Random.Range(0, 11);

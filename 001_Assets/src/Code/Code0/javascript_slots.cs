@@ -601,7 +601,7 @@ public class DropSlots : MonoBehaviour
         
         while (true)
         {
-            IconID = Random.Range(0, iconInfo.Length - 1);
+            IconID = Random.Range(0, iconInfo.Length);
             float chance = (int)iconInfo[IconID].frequency + 1;
             float aChance = Random.value;
             if (1 / chance > aChance)
@@ -953,7 +953,7 @@ public class DropSlots : MonoBehaviour
                                 SpawnSymbol(r, 0);
                                 SpawnSymbol(r, 1);
                                 SpawnSymbol(r, 2);
-                                break;
+                                continue;
                             }
                             
                             //If the third symbol does exist, we generate a new part of the new designer equation.
@@ -1091,7 +1091,7 @@ public class DropSlots : MonoBehaviour
                 if (specialAudio.isPlaying)
                     specialAudio.Stop();
 
-                specialAudio.volume = audioInfo[2].audioVolume;
+                specialAudio.volume = audioInfo[2].audioVolume / 100;
                 specialAudio.PlayOneShot(audioInfo[2].audioClip);
             }
         }
@@ -1125,7 +1125,8 @@ public class DropSlots : MonoBehaviour
                     if (!spinning)
                         if (n == iconInfo[info.ID].spriteAnimation.Length - 1)
                         {
-                            info.sprite.GetComponent<SpriteRenderer>().sprite = iconInfo[info.ID].spriteAnimation[0];
+                            if (info.sprite)
+                                info.sprite.GetComponent<SpriteRenderer>().sprite = iconInfo[info.ID].spriteAnimation[0];
                             //If we don't switch this off, outside sources can accidentally reanimate this without conditional operations.
                             info.canAnimate = false;
                         }

@@ -167,7 +167,7 @@ public class VegasSlots : MonoBehaviour{
             plz.x = plz.x = exp.transform.localScale.x / 2;
             expbar.transform.localScale = plz;
         }
-        if (BonusGameManager.active == true || gemble_manager.active == true)
+        if (BonusGameManager.active == true || gemble_manager.active == true || BonusWord.activeSelf)
             inBonusGame = true;
         else
             inBonusGame = false;
@@ -459,11 +459,11 @@ public class VegasSlots : MonoBehaviour{
 
         if (Physics.Raycast(ray, out hit, 100))
         {
-            if (hit.transform.tag == "Item")
+            if (hit.transform.tag == "Item" && picks > 0)
             {
                 if (audioInfo.Length > 6 && audioInfo[6].audioClip)
                 {
-                    bonusInfo.bonusCamera.audio.volume = audioInfo[6].audioVolume;
+                    bonusInfo.bonusCamera.audio.volume = audioInfo[6].audioVolume / 100;
                     bonusInfo.bonusCamera.audio.PlayOneShot(audioInfo[6].audioClip);
                 }
 
@@ -516,7 +516,7 @@ public class VegasSlots : MonoBehaviour{
             UpdateText ();
 
             if (audioInfo.Length > 0 && audioInfo [0].audioClip) {
-                audio.volume = audioInfo [0].audioVolume;
+                audio.volume = audioInfo [0].audioVolume / 100;
                 audio.PlayOneShot (audioInfo [0].audioClip);
             }
             userData.coins = userData.coins - Deduction;
@@ -532,7 +532,7 @@ public class VegasSlots : MonoBehaviour{
             for (int i = 0; i < 5; i++)
             {
                 reelInfo[i].spinning = true;
-                reelInfo[i].reel.audio.volume = audioInfo[1].audioVolume;
+                reelInfo[i].reel.audio.volume = audioInfo[1].audioVolume / 100;
                 reelInfo[i].reel.audio.rolloffMode = AudioRolloffMode.Linear;
                 reelInfo[i].reel.audio.panLevel = 0;
             }
@@ -858,7 +858,7 @@ public class VegasSlots : MonoBehaviour{
                     if (specialAudio.isPlaying)
                         specialAudio.Stop();
 
-                    specialAudio.volume = audioInfo[2].audioVolume;
+                    specialAudio.volume = audioInfo[2].audioVolume / 100;
                     specialAudio.PlayOneShot(audioInfo[2].audioClip);
                 }
                 FreeSpin.SetActive(true);
@@ -908,7 +908,7 @@ public class VegasSlots : MonoBehaviour{
                             if (specialAudio.isPlaying)
                                 specialAudio.Stop();
 
-                                specialAudio.volume = audioInfo[2].audioVolume;
+                                specialAudio.volume = audioInfo[2].audioVolume / 100;
                                 specialAudio.PlayOneShot(audioInfo[2].audioClip);
                                 
                             break;
@@ -1015,7 +1015,7 @@ public class VegasSlots : MonoBehaviour{
     {       
         for (int i = values.Length - 1; i > 0; i--)
         {
-            int randomIndex = UnityEngine.Random.Range(0, i);
+            int randomIndex = UnityEngine.Random.Range(0, i + 1);
             float temp = values[i];
             values[i] = values[randomIndex];
             values[randomIndex] = temp;
@@ -1056,7 +1056,7 @@ public class VegasSlots : MonoBehaviour{
 
         if (audioInfo.Length > 7 && audioInfo[7].audioClip)
         {
-            specialAudio.audio.volume = audioInfo[7].audioVolume;
+            specialAudio.audio.volume = audioInfo[7].audioVolume / 100;
             specialAudio.audio.PlayOneShot(audioInfo[7].audioClip);
         }
 
@@ -1320,7 +1320,7 @@ public class VegasSlots : MonoBehaviour{
 
                     for (; ; )
                     {
-                        randomIntRange = UnityEngine.Random.Range(0, iconInfo.Length - 1);
+                        randomIntRange = UnityEngine.Random.Range(0, iconInfo.Length);
                         float randomFloat = (int)iconInfo[randomIntRange].frequency + 1;
 
                         float randomValue = UnityEngine.Random.value;

@@ -129,13 +129,13 @@ if( GameObject.Find("UserData(Clone)" ))
 		candy_event_manager.SetActive(true);
 		}
 		
-		if(PlayerPrefs.GetInt("DallyTime") != System.DateTime.Now.Day)
+		if(PlayerPrefs.GetInt("DallyTime") != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay))
 		{
 		Application.LoadLevel("Dally");
 		}
 		else
 		{
-			if(PlayerPrefs.GetInt("TripleChance") != System.DateTime.Now.Day)
+			if(PlayerPrefs.GetInt("TripleChance") != (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay))
 			{
 				slot_icon_manager.SetActive(false);
 				rullrec_manager.SetActive(true);

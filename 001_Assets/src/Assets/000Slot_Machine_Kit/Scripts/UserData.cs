@@ -95,7 +95,7 @@ public class UserData : MonoBehaviour
 				if(audioInfo.Length > 0 && audio.clip != audioInfo[0].audioClip)
 				{
 					audio.clip = audioInfo[0].audioClip;
-					audio.volume = audioInfo[0].audioVolume;
+					audio.volume = audioInfo[0].audioVolume / 100;
 				}
 				audio.Play();
 			}

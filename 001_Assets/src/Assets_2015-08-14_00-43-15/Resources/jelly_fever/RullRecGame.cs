@@ -357,7 +357,7 @@ public class RullRecGame : MonoBehaviour
 		{
 			if (hit.transform.tag == "Item")
 			{
-				if (audioInfo.Length > 6 && audioInfo[6].audioClip){bonusInfo.bonusCamera.audio.volume = audioInfo[6].audioVolume;bonusInfo.bonusCamera.audio.PlayOneShot(audioInfo[6].audioClip);}
+				if (audioInfo.Length > 6 && audioInfo[6].audioClip){bonusInfo.bonusCamera.audio.volume = audioInfo[6].audioVolume / 100;bonusInfo.bonusCamera.audio.PlayOneShot(audioInfo[6].audioClip);}
 				bonusWinnings += hit.collider.GetComponent<BonusObjectValue>().Value;
 				hit.collider.GetComponent<BonusObjectValue>().displayValue = true;
 				hit.collider.GetComponent<SpriteRenderer>().enabled = false;
@@ -551,7 +551,7 @@ public class RullRecGame : MonoBehaviour
 				}
 			}
 			
-			if (iconInfo[tempPayout.ID].xTwo > 0)
+			if (tempPayout.amount == 2 && iconInfo[tempPayout.ID].xTwo > 0)
 				if (iconInfo[tempPayout.ID].iconType == IconInfo.IconType.Normal||iconInfo[tempPayout.ID].iconType==IconInfo.IconType.Wild) 
 			{
 				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xTwo*betAmounts[(int)currentBet];
@@ -683,7 +683,7 @@ public class RullRecGame : MonoBehaviour
 				if (tempBonusState == 0 && specialAudio)
 				{
 					if (specialAudio.isPlaying)specialAudio.Stop();
-					specialAudio.volume = audioInfo[2].audioVolume;
+					specialAudio.volume = audioInfo[2].audioVolume / 100;
 					specialAudio.PlayOneShot(audioInfo[2].audioClip);
 				}
 			}
@@ -757,7 +757,7 @@ public class RullRecGame : MonoBehaviour
 	{
 		for (int i = values.Length-1; i > 0; i--)
 		{
-			int swapIndex = UnityEngine.Random.Range(0, i);
+			int swapIndex = UnityEngine.Random.Range(0, i + 1);
 			float temp = values[i];
 			values[i] = values[swapIndex];
 			values[swapIndex] = temp;
@@ -799,7 +799,7 @@ public class RullRecGame : MonoBehaviour
 		if (bonusInfo.bonusBackground.animation["BonusEnd"]) bonusInfo.bonusBackground.animation.Play("BonusEnd");
 		if (audioInfo.Length > 7 && audioInfo[7].audioClip)
 		{
-			specialAudio.audio.volume = audioInfo[7].audioVolume;
+			specialAudio.audio.volume = audioInfo[7].audioVolume / 100;
 			specialAudio.audio.PlayOneShot(audioInfo[7].audioClip);
 		}
 		inBonusGame = false;
