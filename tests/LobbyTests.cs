@@ -251,6 +251,23 @@ public class LobbyTests : Play
 		NoScriptThrew();
 	}
 
+	// Doubling past the coins stakes them all, as a whole number the next press and the gamble can read.
+	[Theory]
+	[InlineData(1000000000, "1000000000")]
+	[InlineData(700.5f, "700")]
+	public void BetCappedAtTheCoinsIsAWholeNumberThatCanBeStaked(float coins, string cap)
+	{
+		Profile(coins);
+		Enter("Lobby");
+		Click("GiftBonus");
+		for (int i = 0; i < 21; i++) Click("right_button");
+		Assert.Equal(cap, Text("bet_value"));
+		Click("gemble_ok");
+		Assert.Equal(cap, Text("gemble_value"));
+		Assert.Equal(coins - float.Parse(cap), Stored);
+		NoScriptThrew();
+	}
+
 	[Fact]
 	public void LostGambleLeavesZeroAndBringsTheIconsBackTwoSecondsLater()
 	{
@@ -408,6 +425,9 @@ public class LobbyTests : Play
 		Click("dally");
 		Assert.Equal(Today, PlayerPrefs.GetInt("DallyTime"));
 		Assert.Equal("2000", Text("reward_value"));
+		for (int i = 0; i < 3; i++) Click("dally");
+		Assert.Equal("2000", Text("reward_value"));
+		Assert.True(Shown("luckybox2") && Shown("luckybox3"));
 		Click("ok");
 		Assert.Equal("Lobby", Application.loadedLevelName);
 		Assert.Equal(2000f, Stored);

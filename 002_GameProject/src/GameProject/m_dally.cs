@@ -42,6 +42,7 @@ public class dally : MonoBehaviour {
 
 	void OnMouseUp() {
 		if(state > 0 && state < 4) {
+			state = 4;
 			Debug.Log("click sss");
 			Audio.volume = 100.0f;
 			Audio.PlayOneShot(WINNER);

@@ -11,7 +11,7 @@ public class lobby_betting : MonoBehaviour {
 	void Start () {
 		coins = PlayerPrefs.GetFloat("Coins");
 		if(coins < 1000.0f) {
-			reward_value.text = coins.ToString();
+			reward_value.text = ((int)coins).ToString();
 		} else {
 			reward_value.text = "1000";
 		}
@@ -32,7 +32,7 @@ public class lobby_betting : MonoBehaviour {
 		case "left_button":
 			coins = PlayerPrefs.GetFloat("Coins");
 			if(coins < 1000.0f) {
-				reward_value.text = coins.ToString();
+				reward_value.text = ((int)coins).ToString();
 			} else {
 				reward_value.text = "1000";
 			}
@@ -42,7 +42,7 @@ public class lobby_betting : MonoBehaviour {
 			if(coins >= int.Parse(reward_value.text) * 2) {
 				reward_value.text = (int.Parse(reward_value.text) * 2).ToString();
 			} else {
-				reward_value.text = coins.ToString();
+				reward_value.text = ((int)coins).ToString();
 			}
 			break;
 		case "cancel":
@@ -78,7 +78,7 @@ public class lobby_betting : MonoBehaviour {
 				gemble_popup.SetActive(true);
 				coins = PlayerPrefs.GetFloat("Coins");
 				if(coins < 1000.0f) {
-					reward_value.text = coins.ToString();
+					reward_value.text = ((int)coins).ToString();
 				} else {
 					reward_value.text = "1000";
 				}
