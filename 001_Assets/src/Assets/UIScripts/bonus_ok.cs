@@ -25,9 +25,8 @@ public class bonus_ok : MonoBehaviour {
 	}
 	public void OnMouseUp ()
 	{
-		bool ee = true;
 		if(this.name == "SpecialBonus") {
-			if(slot_icon.active == ee)
+			if(slot_icon.active == true)
 			{
 				slot_icon.SetActive(false);
 				reward_manager.SetActive(true);

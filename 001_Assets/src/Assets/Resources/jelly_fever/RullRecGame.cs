@@ -147,7 +147,7 @@ public class RullRecGame : MonoBehaviour
 	// How much of a payout has been awarded
 	float totalPayout;
 	float targetPos;
-	float currentBet;
+	int currentBet;
 	
 	// How opaque should the screen be?
 	float fadeValue = 1;
@@ -175,9 +175,8 @@ public class RullRecGame : MonoBehaviour
 		fadeValue = 1;
 		if (userData != null) {
 			exp = GameObject.Find("Exp Bar").GetComponent<SpriteRenderer>();
-			float ftemp = exp.transform.localScale.x/2;
 			Vector3 expScale = expbar.transform.localScale;
-			expScale.x =ftemp;
+			expScale.x =exp.transform.localScale.x/2;
 			expbar.transform.localScale = expScale;
 			
 		}
@@ -198,19 +197,17 @@ public class RullRecGame : MonoBehaviour
 	public void Update()
 	{
 
-		bool btemp = true;
 		if (exp != null) {
-			float ftemp = exp.transform.localScale.x/2;
 			Vector3 expScale = expbar.transform.localScale;
-			expScale.x =ftemp;
+			expScale.x =exp.transform.localScale.x/2;
 			expbar.transform.localScale = expScale;
 			
 		}
-		if(BonusGameManager.active==btemp||gemble_manager.active ==btemp)inBonusGame = true;
+		if(BonusGameManager.active==true||gemble_manager.active ==true)inBonusGame = true;
 		else inBonusGame = false;
 
 		if (userData != null) {
-			if (userData.levelcheck() == btemp) Levelup.SetActive (true);
+			if (userData.levelcheck() == true) Levelup.SetActive (true);
 			if (temp_state.text == "1") {
 				userData.GetCoinUpdate();
 				temp_state.text = "0";
@@ -218,8 +215,8 @@ public class RullRecGame : MonoBehaviour
 				spinning = false;
 				displayWinningEffects = true;
 
-				Debug.Log ("wins" + win_text.text.ToString ());
-				totalPayout = Int32.Parse(win_text.text.ToString ());
+				Debug.Log ("wins" + win_text.text);
+				totalPayout = int.Parse(win_text.text);
 			}
 		}
 		if (Input.GetMouseButtonDown (0) && !inBonusGame) Click (Input.mousePosition);
@@ -293,7 +290,7 @@ public class RullRecGame : MonoBehaviour
 	public void UpdateBetAmount(TextMesh text)
 	{
 		currentBet = 0;
-		text.text =  betAmounts[(int)currentBet].ToString();
+		text.text =  betAmounts[currentBet].ToString();
 	}
 	public void Lobby(){
 		Debug.Log ("로비로 이동 ");
@@ -315,7 +312,7 @@ public class RullRecGame : MonoBehaviour
 	public void UpdateTotalBet(TextMesh text)
 	{
 		currentBet = 0;
-		float totalBet = lineCount * betAmounts[(int)currentBet];
+		float totalBet = lineCount * betAmounts[currentBet];
 		text.text =  totalBet.ToString();
 	}
 	
@@ -341,7 +338,7 @@ public class RullRecGame : MonoBehaviour
 		if (Physics.Raycast(ray, out hit, 100))
 		{	
 			foreach (ButtonInfo button in buttonInfo)if (button.sprite != null && hit.transform == button.sprite.transform) if (button.functionType == ButtonInfo.FunctionType.Spin) {
-				if(scattersLeft==0)this.SendMessage(button.functionType.ToString(), (lineCount*betAmounts[(int)currentBet]));
+				if(scattersLeft==0)this.SendMessage(button.functionType.ToString(), (lineCount*betAmounts[currentBet]));
 			}
 			else this.Invoke(button.functionType.ToString(), 0);
 		}
@@ -397,7 +394,7 @@ public class RullRecGame : MonoBehaviour
 				userData.coins -= Deduction;
 				userData.fluxCoins = userData.coins;
 				PlayerPrefs.SetFloat("Coins", userData.coins);
-				userData.AddExperience(betAmounts[(int)currentBet] * lineCount);
+				userData.AddExperience(betAmounts[currentBet] * lineCount);
 				spinning = true;
 				start_text.text = "1";
 				win_text.text = string.Empty;
@@ -442,7 +439,7 @@ public class RullRecGame : MonoBehaviour
 		}
 		
 		
-		int scatterCount =  new int();
+		int scatterCount = 0;
 		for (int i = 0; i < faceIcons.Length; i ++)
 		{
 		
@@ -458,7 +455,7 @@ public class RullRecGame : MonoBehaviour
 		
 		for (int l = 0; l < lineCount; l ++)
 		{
-			int bonusCount = new int();
+			int bonusCount = 0;
 			for (int i=0; i<5; i++)
 			{
 				if (iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]].iconType == IconInfo.IconType.Bonus) bonusCount++;
@@ -480,7 +477,6 @@ public class RullRecGame : MonoBehaviour
 					{
 						if(iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]].iconType == IconInfo.IconType.Normal){ 
 							tempPayout.ID =  faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]; 
-							i = 4;
 							break;
 						}
 						else if(i<4 && iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]].iconType == IconInfo.IconType.Wild) {continue;}
@@ -491,7 +487,6 @@ public class RullRecGame : MonoBehaviour
 						        iconInfo[faceIcons[linesInfo.lineInfo[l].lineNumbers[i]]].iconType == IconInfo.IconType.Scatter)
 						{
 							tempPayout.ID = faceIcons [linesInfo.lineInfo [l].lineNumbers [0]];
-							i = 4;
 							break;
 						}
 					}
@@ -505,7 +500,6 @@ public class RullRecGame : MonoBehaviour
 					if(payoutOrder == PayoutOrder.fromLeft && (i < 4)&& tempPayout.ID != faceIcons [linesInfo.lineInfo [l].lineNumbers [i+1]] &&
 					   iconInfo[faceIcons[linesInfo.lineInfo[l].lineNumbers[i+1]]].iconType!= IconInfo.IconType.Wild)//왼->오 방식의 i==4 의 경우도 고려
 					{
-						i = 4;
 						break;
 					}
 				}
@@ -520,7 +514,6 @@ public class RullRecGame : MonoBehaviour
 					{
 						if(iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]].iconType == IconInfo.IconType.Normal){ 
 							tempPayout.ID =  faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]; 
-							i = 0;
 							break;
 						}
 						else if(i>0 && iconInfo [faceIcons [linesInfo.lineInfo [l].lineNumbers [i]]].iconType == IconInfo.IconType.Wild) {continue;}
@@ -531,7 +524,6 @@ public class RullRecGame : MonoBehaviour
 						        iconInfo[faceIcons[linesInfo.lineInfo[l].lineNumbers[i]]].iconType == IconInfo.IconType.Scatter)
 						{
 							tempPayout.ID = faceIcons [linesInfo.lineInfo [l].lineNumbers [4]];
-							i = 0;
 							break;
 						}
 					}
@@ -545,7 +537,6 @@ public class RullRecGame : MonoBehaviour
 					if((i > 0) && tempPayout.ID != faceIcons [linesInfo.lineInfo [l].lineNumbers [i-1]] &&
 					   iconInfo[faceIcons[linesInfo.lineInfo[l].lineNumbers[i-1]]].iconType!= IconInfo.IconType.Wild)//오->왼 방식의 i==0 의 경우도 고려
 					{
-						i = 0;
 						break;
 					}
 				}
@@ -554,7 +545,7 @@ public class RullRecGame : MonoBehaviour
 			if (tempPayout.amount == 2 && iconInfo[tempPayout.ID].xTwo > 0)
 				if (iconInfo[tempPayout.ID].iconType == IconInfo.IconType.Normal||iconInfo[tempPayout.ID].iconType==IconInfo.IconType.Wild) 
 			{
-				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xTwo*betAmounts[(int)currentBet];
+				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xTwo*betAmounts[currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[2];
 				if (payoutOrder == PayoutOrder.fromLeft)
@@ -573,7 +564,7 @@ public class RullRecGame : MonoBehaviour
 			if (tempPayout.amount == 3)
 				if (iconInfo[tempPayout.ID].iconType == IconInfo.IconType.Normal||iconInfo[tempPayout.ID].iconType==IconInfo.IconType.Wild) 
 			{
-				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xThree*betAmounts[(int)currentBet];
+				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xThree*betAmounts[currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[3];
 				if (payoutOrder == PayoutOrder.fromLeft)
@@ -594,7 +585,7 @@ public class RullRecGame : MonoBehaviour
 				if (iconInfo[tempPayout.ID].iconType == IconInfo.IconType.Normal||iconInfo[tempPayout.ID].iconType==IconInfo.IconType.Wild) 
 			{
 				
-				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xFour*betAmounts[(int)currentBet];
+				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xFour*betAmounts[currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[4];
 				if (payoutOrder == PayoutOrder.fromLeft)
@@ -616,7 +607,7 @@ public class RullRecGame : MonoBehaviour
 			if (tempPayout.amount == 5)
 				if (iconInfo[tempPayout.ID].iconType == IconInfo.IconType.Normal||iconInfo[tempPayout.ID].iconType==IconInfo.IconType.Wild) 
 			{
-				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xFive*betAmounts[(int)currentBet];
+				linesInfo.lineInfo[l].winningValue = iconInfo[tempPayout.ID].xFive*betAmounts[currentBet];
 				linesInfo.lineInfo[l].winner = true;
 				linesInfo.lineInfo[l].winningIconIDs = new int[5];
 				if (payoutOrder == PayoutOrder.fromLeft)
@@ -655,7 +646,7 @@ public class RullRecGame : MonoBehaviour
 			curSpinSpeed = 0;
 			audio.Stop();
 			
-			float winningsVariable =  new float();
+			float winningsVariable = 0;
 			
 			
 			foreach (LineInfo lines in linesInfo.lineInfo)
@@ -876,7 +867,7 @@ public class RullRecGame : MonoBehaviour
 	// Add coins to the account
 	public void AddCoins(float amount, bool increment)
 	{
-		if (userData)userData.AddCoins(amount, increment, (int)currentBet);
+		if (userData)userData.AddCoins(amount, increment, currentBet);
 		totalPayout += amount;
 	}
 	

@@ -109,8 +109,6 @@ public class DropSlots : MonoBehaviour
     
     void Update()
     {
-        bool aBool = true;
-        
         if (Input.GetMouseButtonDown(0))
             if (showPayTable)
                 showPayTable = false;
@@ -141,7 +139,7 @@ public class DropSlots : MonoBehaviour
                     coinShower.enableEmission = true;
             
             if (userData.fluxCoins == userData.coins)
-                if (coinShower.enableEmission == aBool)
+                if (coinShower.enableEmission == true)
                     coinShower.enableEmission = false;
             
             //This serves as a timer for smoothly animated effects.
@@ -152,18 +150,18 @@ public class DropSlots : MonoBehaviour
             {
                 if (lineInfo.winner)
                 {
-                    if (!(effectsTimer >= 0.75f))
+                    if (effectsTimer < 0.75f)
                     {
                         if (!lineInfo.lineParent.activeSelf)
                             lineInfo.lineParent.SetActive(true);
                     }
 
-                    if (!(effectsTimer <= 0.75f))
+                    if (effectsTimer > 0.75f)
                     {
                         if (lineInfo.lineParent.activeSelf)
                             lineInfo.lineParent.SetActive(false);
                         
-                        if (!(effectsTimer < 1))
+                        if (effectsTimer >= 1)
                             effectsTimer = 0;
                     }
                 }
@@ -187,8 +185,8 @@ public class DropSlots : MonoBehaviour
                 {
                     //This seems so inefficient to be doing every frame, needs more fixes.
                     if (!reelInfo[column].slotOrder[row].collided)
-                        if (!(reelInfo[column].slotOrder[row].sprite.gameObject.rigidbody2D.velocity.y < 0))
-                            if (!(reelInfo[column].slotOrder[row].sprite.transform.position.y >= 5))
+                        if (reelInfo[column].slotOrder[row].sprite.gameObject.rigidbody2D.velocity.y >= 0)
+                            if (reelInfo[column].slotOrder[row].sprite.transform.position.y < 5)
                             {
                                 //Play our audio track.
                                 if (audioInfo.Length > 0)
@@ -199,13 +197,13 @@ public class DropSlots : MonoBehaviour
                             }
                     
                     if (reelInfo[column].slotOrder[row].collided)
-                        if (!(reelInfo[column].slotOrder[row].sprite.gameObject.rigidbody2D.velocity.y >= -0.1f))
+                        if (reelInfo[column].slotOrder[row].sprite.gameObject.rigidbody2D.velocity.y < -0.1f)
                             reelInfo[column].slotOrder[row].collided = false;
                 }
             }
             
-            if (!(reelInfo[4].slotOrder[2].sprite.gameObject.rigidbody2D.velocity.y < 0))
-                if (!(reelInfo[4].slotOrder[2].sprite.transform.position.y >= 5))
+            if (reelInfo[4].slotOrder[2].sprite.gameObject.rigidbody2D.velocity.y >= 0)
+                if (reelInfo[4].slotOrder[2].sprite.transform.position.y < 5)
                     StartCoroutine(CheckForWinningSymbols());
         }
     }
@@ -214,7 +212,7 @@ public class DropSlots : MonoBehaviour
     void Click(Vector3 position)
     {
         Ray ray = camera.ScreenPointToRay(position);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
         
         if (Physics.Raycast(ray, out hit, 100))
         {
@@ -322,32 +320,30 @@ public class DropSlots : MonoBehaviour
     //Cost-Intensitive, I believe. Needs looking into and potentially mathematical changes.
     void LineVisuals(int ID)
     {
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition + new Vector3(0.5f, 0, -0.5f));
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[0]]);
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition + new Vector3(0.5f, 0, -0.5f));
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[0]]);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
 
-        Transform previousLine = null;
-        previousLine = linesInfo.lineInfo[ID].lineParent.transform;
+        Transform previousLine = linesInfo.lineInfo[ID].lineParent.transform;
         
         for (int i = 0; i < 5; i++)
         {
-            Transform newLine = null;
-            newLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
+            Transform newLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
             
             newLine.renderer.material = previousLine.gameObject.renderer.sharedMaterial;
-            ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
-            ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+            newLine.GetComponent<LineRenderer>().SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
+            newLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             
             if (i < 4)
             {
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i + 1]]);
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                newLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i + 1]]);
+                newLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             
             if (i >= 4)
             {
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] + new Vector3(5, 0, -0.5f));
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                newLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] + new Vector3(5, 0, -0.5f));
+                newLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             
             previousLine = newLine;
@@ -357,33 +353,31 @@ public class DropSlots : MonoBehaviour
     //Ditto.
     void ReverseLineVisuals(int ID)
     {
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition - new Vector3(0.5f, 0, -0.5f));
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[4]]);
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition - new Vector3(0.5f, 0, -0.5f));
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[4]]);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
 
-        Transform previousLine = null;
-        previousLine = linesInfo.lineInfo[ID].lineParent.transform;
+        Transform previousLine = linesInfo.lineInfo[ID].lineParent.transform;
         
         for (int i = 4; i > -1; i--)
         {
-            Transform newLine = null;
-            newLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
+            Transform newLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
             
             //OMG THERES MORE!
             newLine.renderer.sharedMaterial = previousLine.renderer.sharedMaterial;
-            ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
-            ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+            newLine.GetComponent<LineRenderer>().SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
+            newLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             
             if (i > 0)
             {
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i - 1]]);
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                newLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i - 1]]);
+                newLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             
             if (i <= 0)
             {
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] - new Vector3(5, 0, -0.5f));
-                ((LineRenderer)newLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                newLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] - new Vector3(5, 0, -0.5f));
+                newLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             
             previousLine = newLine;
@@ -403,7 +397,7 @@ public class DropSlots : MonoBehaviour
             if (scatterTimer != 3)
                 scatterTimer = 3;
         
-        if (!(scatterTimer >= 0))
+        if (scatterTimer < 0)
         {
             //Ignite free spin.
             StartCoroutine(Spin(0));
@@ -649,7 +643,6 @@ public class DropSlots : MonoBehaviour
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Normal)
                         {
                             aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[o]];
-                            o = 4;
                             break;
                         }
                         
@@ -667,7 +660,6 @@ public class DropSlots : MonoBehaviour
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Scatter)
                         {
                             aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
-                            o = 4;
                             break;
                         }
                     }
@@ -680,7 +672,6 @@ public class DropSlots : MonoBehaviour
                             if (aPayoutInfo.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[o + 1]])
                                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o + 1]]].iconType != IconInfo.IconType.Wild)
                                 {
-                                    o = 4;
                                     break;
                                 }
                 }
@@ -698,7 +689,6 @@ public class DropSlots : MonoBehaviour
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Normal)
                         {
                             aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[o]];
-                            o = 0;
                             break;
                         }
                         
@@ -716,7 +706,6 @@ public class DropSlots : MonoBehaviour
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Scatter)
                         {
                             aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
-                            o = 0;
                             break;
                         }
                     }
@@ -729,7 +718,6 @@ public class DropSlots : MonoBehaviour
                             if (aPayoutInfo.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[o - 1]])
                                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o - 1]]].iconType != IconInfo.IconType.Wild)
                                 {
-                                    o = 0;
                                     break;
                                 }
                 }
@@ -858,7 +846,7 @@ public class DropSlots : MonoBehaviour
         //We use a complicated conditional to determine if the line is a winner, if it is, we adjust the payout accordingly.
         foreach (LineInfo aLineInfo in linesInfo.lineInfo)
         {
-            if (!(aLineInfo.winningValue <= 0))
+            if (aLineInfo.winningValue > 0)
                 aPayout += aLineInfo.winningValue;
             
             if (aLineInfo.winner)
@@ -889,7 +877,7 @@ public class DropSlots : MonoBehaviour
         }
         
         bool destroySymbols = false;
-        if (!(aPayout <= 0))
+        if (aPayout > 0)
         {
             AddCoins(aPayout, true);
             aPayout = 0;

@@ -96,7 +96,7 @@ public class VegasSlots : MonoBehaviour{
     float totalPayout; //How much the player won during this spin
     float targetPos; //spspin target position
 
-    float currentBet = 3;
+    int currentBet = 3;
     float fadeValue = 1; //used for fading in and out UI elements maily bonus
 
     public SpriteRenderer expbar;
@@ -129,7 +129,7 @@ public class VegasSlots : MonoBehaviour{
         if (userData!=null){
             exp = GameObject.Find("Exp Bar").GetComponent<SpriteRenderer>();
             Vector3 plz = expbar.transform.localScale;
-            plz.x = plz.x = exp.transform.localScale.x / 2;
+            plz.x = exp.transform.localScale.x / 2;
             expbar.transform.localScale = plz;
         }
     }
@@ -164,7 +164,7 @@ public class VegasSlots : MonoBehaviour{
     void Update() {
         if (exp != null) {
             Vector3 plz = expbar.transform.localScale;
-            plz.x = plz.x = exp.transform.localScale.x / 2;
+            plz.x = exp.transform.localScale.x / 2;
             expbar.transform.localScale = plz;
         }
         if (BonusGameManager.active == true || gemble_manager.active == true || BonusWord.activeSelf)
@@ -368,7 +368,7 @@ public class VegasSlots : MonoBehaviour{
 
 	public void UpdateBetAmount(TextMesh text)
 	{
-		text.text = betAmounts[(int)currentBet].ToString();
+		text.text = betAmounts[currentBet].ToString();
 	}
 
     public void Lobby()
@@ -397,7 +397,7 @@ public class VegasSlots : MonoBehaviour{
     public void UpdateTotalBet(TextMesh text)
     {
         //Generate logic for middle text here		
-        float tempAmount = (lineCount * betAmounts[(int)currentBet]);
+        float tempAmount = (lineCount * betAmounts[currentBet]);
         text.text = tempAmount.ToString();
 
     }
@@ -440,7 +440,7 @@ public class VegasSlots : MonoBehaviour{
 
 
                         if (scattersLeft == 0) //Don't spin when there are scatter spins left
-                            gameObject.SendMessage(buttonInfo[i].functionType.ToString(), (lineCount * betAmounts[(int)currentBet]));
+                            gameObject.SendMessage(buttonInfo[i].functionType.ToString(), (lineCount * betAmounts[currentBet]));
                     }
                     else
                     {
@@ -523,7 +523,7 @@ public class VegasSlots : MonoBehaviour{
             userData.fluxCoins = userData.coins;
             PlayerPrefs.SetFloat ("Coins", userData.coins);
             SpinCount (); 								
-            userData.AddExperience (betAmounts [(int)currentBet] * lineCount);
+            userData.AddExperience (betAmounts [currentBet] * lineCount);
 
             GenerateNewReels();
             CalculatePayout();
@@ -624,7 +624,6 @@ public class VegasSlots : MonoBehaviour{
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Normal)
                         {
                             payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[k]];
-                            k = 4;
                             break;
                         }
                         else if (k < 4 && iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Wild)
@@ -639,7 +638,6 @@ public class VegasSlots : MonoBehaviour{
                         else if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Bonus || iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Scatter)
                         {
                             payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
-                            k = 4;
                             break;
                         }
                     }
@@ -654,9 +652,6 @@ public class VegasSlots : MonoBehaviour{
                     {
                         if (s < 4 && payout.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[s + 1]] && iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[s + 1]]].iconType != IconInfo.IconType.Wild)
                         {
-                            int tempIcon = s + 1;
-                            int tempLine = i + 1;
-                            s = 4;
                             break;
                         }
                     }
@@ -674,7 +669,6 @@ public class VegasSlots : MonoBehaviour{
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Normal)
                         {
                             payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[k]];
-                            k = 0;
                             break;
                         }
                         else if (k > 0 && iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Wild)
@@ -689,7 +683,6 @@ public class VegasSlots : MonoBehaviour{
                         else if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Bonus || iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[k]]].iconType == IconInfo.IconType.Scatter)
                         {
                             payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
-                            k = 0;
                             break;
                         }
                     }
@@ -703,10 +696,6 @@ public class VegasSlots : MonoBehaviour{
                     {
                         if (s > 0 && payout.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[s - 1]] && iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[s - 1]]].iconType != IconInfo.IconType.Wild)
                         {
-                            int tempReel = 5 - s;
-                            int tempIcon = s + 1;
-                            int tempLine = i + 1;
-                            s = 0;
                             break;
                         }
                     }
@@ -719,7 +708,7 @@ public class VegasSlots : MonoBehaviour{
                 if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
                     //Winning payout
-                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xTwo * betAmounts[(int)currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xTwo * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[2];
                     if (payoutOrder == PayoutOrder.fromLeft)
@@ -741,7 +730,7 @@ public class VegasSlots : MonoBehaviour{
                 if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
                     //Winning payout
-                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xThree * betAmounts[(int)currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xThree * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[3];
                     if (payoutOrder == PayoutOrder.fromLeft)
@@ -765,7 +754,7 @@ public class VegasSlots : MonoBehaviour{
                 if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
                     //Winning payout
-                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xFour * betAmounts[(int)currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xFour * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[4];
                     if (payoutOrder == PayoutOrder.fromLeft)
@@ -791,7 +780,7 @@ public class VegasSlots : MonoBehaviour{
                 if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
                     //Winning payout
-                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xFive * betAmounts[(int)currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xFive * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[5];
                     if (payoutOrder == PayoutOrder.fromLeft)
@@ -964,7 +953,7 @@ public class VegasSlots : MonoBehaviour{
 
             if (scatterTimer < 0)
             {
-                Spin(lineCount * betAmounts[(int)currentBet]);
+                Spin(lineCount * betAmounts[currentBet]);
                 scatterTimer = 3.0f;//during auto spin the duration between each is arbitrary and doesn't need to be set from the inspector
             }
         }
@@ -1219,29 +1208,27 @@ public class VegasSlots : MonoBehaviour{
 
     public void LineVisuals(int ID)
     {
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition + new Vector3(.5f, 0, -.5f));
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[0]]);
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition + new Vector3(.5f, 0, -.5f));
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[0]]);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
 
-        Transform tempParent = null;
-        tempParent = linesInfo.lineInfo[ID].lineParent.transform;
+        Transform tempParent = linesInfo.lineInfo[ID].lineParent.transform;
         for (int k = 0; k < 5; k++)
         {
-            Transform tempLine = null;
-            tempLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(k);
+            Transform tempLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(k);
             tempLine.renderer.material = tempParent.gameObject.renderer.sharedMaterial;
-            ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]]);
-            ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+            tempLine.GetComponent<LineRenderer>().SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]]);
+            tempLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
 
             if (k < 4)
             {
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k + 1]]);
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                tempLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k + 1]]);
+                tempLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             else
             {
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]] + new Vector3(5, 0, 0));
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                tempLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]] + new Vector3(5, 0, 0));
+                tempLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             tempParent = tempLine;
         }
@@ -1249,29 +1236,27 @@ public class VegasSlots : MonoBehaviour{
 
     public void ReverseLineVisuals(int ID)
     {
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition - new Vector3(.5f, 0, .5f));
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[4]]);
-        ((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition - new Vector3(.5f, 0, .5f));
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[4]]);
+        linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
 
-        Transform tempParent = null;
-        tempParent = linesInfo.lineInfo[ID].lineParent.transform;
+        Transform tempParent = linesInfo.lineInfo[ID].lineParent.transform;
         for (int k = 4; k > -1; k--)
         {
-            Transform tempLine = null;
-            tempLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(k);
+            Transform tempLine = linesInfo.lineInfo[ID].lineParent.transform.GetChild(k);
             tempLine.renderer.sharedMaterial = tempParent.renderer.sharedMaterial;
-            ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]]);
-            ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+            tempLine.GetComponent<LineRenderer>().SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]]);
+            tempLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
 
             if (k > 0)
             {
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k - 1]]);
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                tempLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k - 1]]);
+                tempLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
             else
             {
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]] - new Vector3(5, 0, 0));
-                ((LineRenderer)tempLine.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
+                tempLine.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[k]] - new Vector3(5, 0, 0));
+                tempLine.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth, linesInfo.lineWidth);
             }
 
             tempParent = tempLine;
@@ -1395,7 +1380,7 @@ public class VegasSlots : MonoBehaviour{
     {
 
         if (userData)
-            userData.AddCoins(amount, increment, (int)currentBet);
+            userData.AddCoins(amount, increment, currentBet);
 
         totalPayout += amount;
     }
