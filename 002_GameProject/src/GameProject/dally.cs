@@ -22,9 +22,9 @@ public class dally : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		luckybox.SetActive(false);
-		reward_text1.text = ((int)Random.Range(1, 3)*100).ToString();
-		reward_text2.text = ((int)Random.Range(1, 3)*200).ToString();
-		reward_text3.text = ((int)Random.Range(1, 3)*1000).ToString();
+		reward_text1.text = (Random.Range(1, 3)*100).ToString();
+		reward_text2.text = (Random.Range(1, 3)*200).ToString();
+		reward_text3.text = (Random.Range(1, 3)*1000).ToString();
 	}
 	
 	// Update is called once per frame

@@ -53,7 +53,6 @@ public class rullrec : MonoBehaviour {
 			}
 			
 			if((int)tm > rand_count) {
-				transform.rotation = new Quaternion();
 				transform.rotation = Quaternion.Euler(new Vector3(0, 0, rotate_z[cnt]));
 				if((int)tm > rand_count + 1) {
 					start = false;

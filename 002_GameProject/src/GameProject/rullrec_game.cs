@@ -52,7 +52,6 @@ public class rullrec_game : MonoBehaviour {
 			}
 			
 			if((int)tm > rand_count) {
-				transform.rotation = new Quaternion();
 				transform.rotation = Quaternion.Euler(new Vector3(0, 0, rotate_z[cnt]));
 				special_bonus.text = (int.Parse(line_text.text) * reward_coin[cnt + 1]).ToString();
 

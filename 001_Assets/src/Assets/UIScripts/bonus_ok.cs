@@ -47,7 +47,7 @@ public class bonus_ok : MonoBehaviour {
 			else
 			{
 				float coin = PlayerPrefs.GetFloat("Coins");
-				PlayerPrefs.SetFloat("Coins",coin+int.Parse(special_bonus.text.ToString () ) );
+				PlayerPrefs.SetFloat("Coins",coin+int.Parse(special_bonus.text) );
 
 				userData = GameObject.Find("UserData(Clone)").GetComponent<UserData>();
 				if(userData != null) 	userData.GetCoinUpdate();
@@ -72,7 +72,7 @@ public class bonus_ok : MonoBehaviour {
 				if(text != null) text.text = "1";
 				reward_manager.SetActive(false);
 				slot_icon.SetActive(true);
-				bonus_time.text = DateTime.Now.AddMinutes ((double)60).Ticks.ToString ();
+				bonus_time.text = DateTime.Now.AddMinutes (60).Ticks.ToString ();
 				PlayerPrefs.SetString("BonusTime1",bonus_time.text);
 			}
 			else

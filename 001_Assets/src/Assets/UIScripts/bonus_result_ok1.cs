@@ -38,7 +38,7 @@ public class bonus_result_ok1 : MonoBehaviour {
 		BonusGameManager.SetActive(false);
 		
 		float coin = PlayerPrefs.GetFloat("Coins");
-		PlayerPrefs.SetFloat("Coins",coin+int.Parse(bonus_value.text.ToString () ) );
+		PlayerPrefs.SetFloat("Coins",coin+int.Parse(bonus_value.text) );
 		
 		userData = GameObject.Find("UserData(Clone)").GetComponent<UserData>();
 		

@@ -12,12 +12,12 @@ public class levelup_ok1 : MonoBehaviour {
 	public void Awake () {
 		
 		userData = GameObject.Find("UserData(Clone)").GetComponent<UserData>();
-		level_up_value.text = string.Empty +  (userData.level*1000);
+		level_up_value.text = (userData.level*1000).ToString();
 	}
 	public void OnMouseUp ()
 	{
 		float coin = PlayerPrefs.GetFloat("Coins");
-		PlayerPrefs.SetFloat("Coins",coin+int.Parse(level_up_value.text.ToString () ) );
+		PlayerPrefs.SetFloat("Coins",coin+int.Parse(level_up_value.text) );
 		userData.GetCoinUpdate();
 		obj.SetActive(false);
 	}

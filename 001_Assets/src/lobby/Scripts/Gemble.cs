@@ -30,9 +30,7 @@ public virtual	void Update () {
   	float coins =PlayerPrefs.GetFloat("Coins");
   PlayerPrefs.SetFloat("Coins", coins+int.Parse(Gemble_value.text));
   	
-  	UserData userdata = null;
-  	
-userdata=GameObject.Find("UserData(Clone)").GetComponent<UserData>();
+  	UserData userdata=GameObject.Find("UserData(Clone)").GetComponent<UserData>();
 if(userdata != null)
 {
         userdata.GetCoinUpdate();

@@ -88,8 +88,7 @@ if( GameObject.Find("UserData(Clone)" ))
 
 		if (data == null)
 		{
-		  Vector3 position = new Vector3();
-    		position.Set( 0, 0, -9 );
+		  Vector3 position = new Vector3( 0, 0, -9 );
     		// instantiate object usersdata on loading on lobby so the details can be displayed
     			   Instantiate ( userData, position, transform.rotation );
 		}
@@ -155,7 +154,7 @@ if( GameObject.Find("UserData(Clone)" ))
 	
 	// Update method which waits for input from the user - used for navigating the menu system
 public virtual	void Update(){
-	System.Int64 bonus_time_1= System.Int64.Parse(BonusTime1.text);
+	long bonus_time_1= long.Parse(BonusTime1.text);
 		if (coin !=null) {
 			cointext.text =coin.text;
 				// Update the text for the user's level
@@ -216,7 +215,6 @@ public virtual	void Update(){
 		if(userData1 !=null)
 		{
 			// Stat details
-			lobby_state.text="0";
 			userData1.GetExpUpdate();
 			
 		}
@@ -243,7 +241,6 @@ public virtual	void Update(){
 		// apply the skin to the GUI elements
 		GUI.skin = menuSkin;
 			int x_icon =0;
-		int y_icon = 0;
 		Rect Slot_Icon;
 		Rect lock_Icon;
         	// Only display slot icons if there is at least one slot available
@@ -297,6 +294,4 @@ public virtual	void Update(){
 
 		}
 	}
-	
-public virtual	void Main () { }
 }

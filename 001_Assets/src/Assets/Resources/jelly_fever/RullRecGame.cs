@@ -879,8 +879,4 @@ public class RullRecGame : MonoBehaviour
 	public void OnGUI()
 	{
 	}
-	public void Main()
-	{
-		
-	}
 }

@@ -52,14 +52,9 @@ public class UserData : MonoBehaviour
 	
 	public void Start ()
 	{
-		GameObject tempOj = null;
-		
-		tempOj = GameObject.Find("Experience");
-		tempOj.SetActive(false);
-		tempOj = GameObject.Find("LevelText");
-		tempOj.SetActive(false);
-		tempOj = GameObject.Find("Coin");
-		tempOj.SetActive(false);
+		GameObject.Find("Experience").SetActive(false);
+		GameObject.Find("LevelText").SetActive(false);
+		GameObject.Find("Coin").SetActive(false);
 	}
 
 	public void GetCoinUpdate()
