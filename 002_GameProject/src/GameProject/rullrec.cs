@@ -29,7 +29,7 @@ public class rullrec : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		TransformRot2();
+		TransformRot();
 		if(inapp_success) {
 			start = true;
 			inapp_success = false;
@@ -45,7 +45,7 @@ public class rullrec : MonoBehaviour {
 		}
 	}
 
-	void TransformRot2() {
+	void TransformRot() {
 		if(start == true) {
 			tm += Time.deltaTime;
 			if((int)tm <= rand_count) {

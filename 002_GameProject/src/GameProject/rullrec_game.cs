@@ -35,7 +35,7 @@ public class rullrec_game : MonoBehaviour {
 			spin_count ++;
 			break;
 		case "2":
-			TransformRot2();
+			TransformRot();
 			break;
 		default:
 			break;
@@ -45,7 +45,7 @@ public class rullrec_game : MonoBehaviour {
 	void OnMouseUp() {
 	}
 
-	void TransformRot2() {
+	void TransformRot() {
 			tm += Time.deltaTime;
 			if((int)tm <= rand_count) {
 				transform.rotation *= Quaternion.Euler(new Vector3(0, 0, 30));

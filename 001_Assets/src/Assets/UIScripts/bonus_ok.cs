@@ -60,8 +60,7 @@ public class bonus_ok : MonoBehaviour {
 			{
 				PlayerPrefs.SetInt("Candy",candy-1);
 				Audio.PlayOneShot(Button_click);
-				GameObject temp = GameObject.Find("bonus_collect");
-				temp.SetActive(false);
+				GameObject.Find("bonus_collect").SetActive(false);
 				
 				float coin = PlayerPrefs.GetFloat("Coins");
 				PlayerPrefs.SetFloat("Coins",coin+1000);

@@ -431,11 +431,11 @@ public class RullRecGame : MonoBehaviour
 	public void CalculatePayout()
 	{
 		tempBonusState = 0;
-		foreach (LineInfo lines in linesInfo.lineInfo)
+		foreach (LineInfo line in linesInfo.lineInfo)
 		{
-			lines.lineParent.SetActive(false);
-			lines.winningValue = 0;
-			lines.winner = false;
+			line.lineParent.SetActive(false);
+			line.winningValue = 0;
+			line.winner = false;
 		}
 		
 		
@@ -646,22 +646,22 @@ public class RullRecGame : MonoBehaviour
 			curSpinSpeed = 0;
 			audio.Stop();
 			
-			float winningsVariable = 0;
+			float winnings = 0;
 			
 			
-			foreach (LineInfo lines in linesInfo.lineInfo)
+			foreach (LineInfo line in linesInfo.lineInfo)
 			{
-				if (lines.winningValue > 0) winningsVariable += lines.winningValue;
+				if (line.winningValue > 0) winnings += line.winningValue;
 				
-				if (lines.winner)
+				if (line.winner)
 				{	
-					for(int i = 0; i < lines.winningIconIDs.Length; i++)
+					for(int i = 0; i < line.winningIconIDs.Length; i++)
 					{
 						
-						if (payoutOrder == PayoutOrder.fromLeft)reelInfo[i].slotOrder[reelInfo[i].slotOrder.Length-1-lines.winningIconIDs[i]].canAnimate = true;
-						if (payoutOrder == PayoutOrder.fromRight) reelInfo[4-i].slotOrder[reelInfo[4-i].slotOrder.Length-1-lines.winningIconIDs[i]].canAnimate = true;
+						if (payoutOrder == PayoutOrder.fromLeft)reelInfo[i].slotOrder[reelInfo[i].slotOrder.Length-1-line.winningIconIDs[i]].canAnimate = true;
+						if (payoutOrder == PayoutOrder.fromRight) reelInfo[4-i].slotOrder[reelInfo[4-i].slotOrder.Length-1-line.winningIconIDs[i]].canAnimate = true;
 					}
-					lines.winningIconIDs = new int[0];
+					line.winningIconIDs = new int[0];
 				}
 			}
 			
@@ -685,9 +685,9 @@ public class RullRecGame : MonoBehaviour
 				StartCoroutine(BonusFade());
 			}
 			
-			if (winningsVariable > 0)
+			if (winnings > 0)
 			{
-				AddCoins(winningsVariable, true);
+				AddCoins(winnings, true);
 				displayWinningEffects = true;
 			}
 			

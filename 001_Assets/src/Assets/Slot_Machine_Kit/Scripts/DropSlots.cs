@@ -264,9 +264,9 @@ public class DropSlots : MonoBehaviour
     {
         if (!lines)
         {
-            GameObject aGameObject = new GameObject();
-            aGameObject.name = "LineManager";
-            lines = aGameObject;
+            GameObject lineManager = new GameObject();
+            lineManager.name = "LineManager";
+            lines = lineManager;
         }
         
         GameObject lineObject = new GameObject();
@@ -597,8 +597,8 @@ public class DropSlots : MonoBehaviour
         {
             IconID = Random.Range(0, iconInfo.Length);
             float chance = (int)iconInfo[IconID].frequency + 1;
-            float aChance = Random.value;
-            if (1 / chance > aChance)
+            float randomValue = Random.value;
+            if (1 / chance > randomValue)
                 break;
         }
         
@@ -608,41 +608,41 @@ public class DropSlots : MonoBehaviour
     //A little small to be one of our methods...
     void CalculatePayout()
     {
-        foreach (LineInfo aInfo in linesInfo.lineInfo)
+        foreach (LineInfo lineInfo in linesInfo.lineInfo)
         {
-            aInfo.lineParent.SetActive(false);
-            aInfo.winningValue = 0;
-            aInfo.winner = false;
+            lineInfo.lineParent.SetActive(false);
+            lineInfo.winningValue = 0;
+            lineInfo.winner = false;
         }
         
-        int aScatter = 0;
+        int scatterCount = 0;
         for (int i = 0; i < faceIcons.Length; i++)
         {
             if (iconInfo[faceIcons[i]].iconType == IconInfo.IconType.Scatter)
-                aScatter += 1;
+                scatterCount += 1;
             
-            if (i == faceIcons.Length - 1 && aScatter >= 3)
+            if (i == faceIcons.Length - 1 && scatterCount >= 3)
             {
-                int aScatterAddend = aScatter - 2;
-                tempScatter = aScatter * aScatterAddend;
+                int scatterMultiplier = scatterCount - 2;
+                tempScatter = scatterCount * scatterMultiplier;
             }
         }        
         
         for (int i = 0; i < lineCount; i++)
         {
-            PayoutInfo aPayoutInfo = new PayoutInfo();
+            PayoutInfo payout = new PayoutInfo();
             
             if (payoutOrder == PayoutOrder.fromLeft)
             {
                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[0]]].iconType != IconInfo.IconType.Wild)
-                    aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
+                    payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
 
                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[0]]].iconType == IconInfo.IconType.Wild)
                     for (int o = 1; o < 5; ++o) 
                     {
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Normal)
                         {
-                            aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[o]];
+                            payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[o]];
                             break;
                         }
                         
@@ -653,23 +653,23 @@ public class DropSlots : MonoBehaviour
                         
                         if (o == 4 && iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Wild)
                         {
-                            aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
+                            payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
                             break;
                         }
                         
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Scatter)
                         {
-                            aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
+                            payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[0]];
                             break;
                         }
                     }
                 
                 for (int o = 0; o < 5; ++o)
                 {
-                    aPayoutInfo.amount += 1;
+                    payout.amount += 1;
                     if (payoutOrder == PayoutOrder.fromLeft)
                         if (o < 4)
-                            if (aPayoutInfo.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[o + 1]])
+                            if (payout.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[o + 1]])
                                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o + 1]]].iconType != IconInfo.IconType.Wild)
                                 {
                                     break;
@@ -681,14 +681,14 @@ public class DropSlots : MonoBehaviour
             {
                 //Fix for WILD array out-of-bounds error.
                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[4]]].iconType != IconInfo.IconType.Wild)
-                    aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
+                    payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
                 
                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[4]]].iconType == IconInfo.IconType.Wild)
                     for (int o = 3; o > -1; o--) 
                     {
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Normal)
                         {
-                            aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[o]];
+                            payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[o]];
                             break;
                         }
                         
@@ -699,23 +699,23 @@ public class DropSlots : MonoBehaviour
                         
                         if (o == 0 && iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Wild)
                         {
-                            aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
+                            payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
                             break;
                         }
                         
                         if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o]]].iconType == IconInfo.IconType.Scatter)
                         {
-                            aPayoutInfo.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
+                            payout.ID = faceIcons[linesInfo.lineInfo[i].lineNumbers[4]];
                             break;
                         }
                     }
                 
                 for (int o = 4; o > -1; o--)
                 {
-                    aPayoutInfo.amount += 1;
+                    payout.amount += 1;
                     if (payoutOrder == PayoutOrder.fromRight)
                         if (o > 0)
-                            if (aPayoutInfo.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[o - 1]])
+                            if (payout.ID != faceIcons[linesInfo.lineInfo[i].lineNumbers[o - 1]])
                                 if (iconInfo[faceIcons[linesInfo.lineInfo[i].lineNumbers[o - 1]]].iconType != IconInfo.IconType.Wild)
                                 {
                                     break;
@@ -724,11 +724,11 @@ public class DropSlots : MonoBehaviour
             }
             
             //Reward stuff, look I won!
-            if (iconInfo[aPayoutInfo.ID].xTwo > 0)
-                if (aPayoutInfo.amount == 2)
-                    if (iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Normal || iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Wild)
+            if (iconInfo[payout.ID].xTwo > 0)
+                if (payout.amount == 2)
+                    if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                     {
-                        linesInfo.lineInfo[i].winningValue = iconInfo[aPayoutInfo.ID].xTwo * betAmounts[currentBet];
+                        linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xTwo * betAmounts[currentBet];
                         linesInfo.lineInfo[i].winner = true;
                         linesInfo.lineInfo[i].winningIconIDs = new int[2];
                         
@@ -745,10 +745,10 @@ public class DropSlots : MonoBehaviour
                         }
                     }
             
-            if (aPayoutInfo.amount == 3)
-                if (iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Normal || iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Wild)
+            if (payout.amount == 3)
+                if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
-                    linesInfo.lineInfo[i].winningValue = iconInfo[aPayoutInfo.ID].xThree * betAmounts[currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xThree * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[3];
                     
@@ -767,10 +767,10 @@ public class DropSlots : MonoBehaviour
                     }
                 }
             
-            if (aPayoutInfo.amount == 4)
-                if (iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Normal || iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Wild)
+            if (payout.amount == 4)
+                if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
-                    linesInfo.lineInfo[i].winningValue = iconInfo[aPayoutInfo.ID].xFour * betAmounts[currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xFour * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[4];
                     
@@ -791,10 +791,10 @@ public class DropSlots : MonoBehaviour
                     }
                 }
             
-            if (aPayoutInfo.amount == 5)
-                if (iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Normal || iconInfo[aPayoutInfo.ID].iconType == IconInfo.IconType.Wild)
+            if (payout.amount == 5)
+                if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
                 {
-                    linesInfo.lineInfo[i].winningValue = iconInfo[aPayoutInfo.ID].xFive * betAmounts[currentBet];
+                    linesInfo.lineInfo[i].winningValue = iconInfo[payout.ID].xFive * betAmounts[currentBet];
                     linesInfo.lineInfo[i].winner = true;
                     linesInfo.lineInfo[i].winningIconIDs = new int[5];
                     
@@ -837,50 +837,50 @@ public class DropSlots : MonoBehaviour
     //Winner, winner, Bitcoin for dinner!
     IEnumerator CheckForWinningSymbols()
     {
-        float aPayout = 0;
+        float winnings = 0;
         
         //A string is needed to figure out which symbols need to be destroyed, but they're generated in separate nested for-statements.
         //To fix it, we generated a totally separate string known as winningSlots for each slot.
         string[] winningSlots = new string[15];
         
         //We use a complicated conditional to determine if the line is a winner, if it is, we adjust the payout accordingly.
-        foreach (LineInfo aLineInfo in linesInfo.lineInfo)
+        foreach (LineInfo lineInfo in linesInfo.lineInfo)
         {
-            if (aLineInfo.winningValue > 0)
-                aPayout += aLineInfo.winningValue;
+            if (lineInfo.winningValue > 0)
+                winnings += lineInfo.winningValue;
             
-            if (aLineInfo.winner)
+            if (lineInfo.winner)
             {
                 if (!displayWinningEffects)
                     displayWinningEffects = true;
                 
-                for (int subID = 0; subID < aLineInfo.winningIconIDs.Length; subID++)
+                for (int subID = 0; subID < lineInfo.winningIconIDs.Length; subID++)
                 {
                     int inSet = subID * 3;
                     
                     if (payoutOrder == PayoutOrder.fromLeft)
                     {
-                        reelInfo[subID].slotOrder[reelInfo[subID].slotOrder.Length - 1 - aLineInfo.winningIconIDs[subID]].canAnimate = true;
-                        winningSlots[subID * 3 + aLineInfo.winningIconIDs[subID]] = "Destroy";   
+                        reelInfo[subID].slotOrder[reelInfo[subID].slotOrder.Length - 1 - lineInfo.winningIconIDs[subID]].canAnimate = true;
+                        winningSlots[subID * 3 + lineInfo.winningIconIDs[subID]] = "Destroy";   
                     }
                     
                     //some random wizard mathematics, potentially optimized, FIND OUT
                     if (payoutOrder == PayoutOrder.fromRight)
                     {
-                        reelInfo[4 - subID].slotOrder[reelInfo[4 - subID].slotOrder.Length - 1 - aLineInfo.winningIconIDs[subID]].canAnimate = true;
-                        winningSlots[12 - inSet + aLineInfo.winningIconIDs[subID]] = "Destroy";   
+                        reelInfo[4 - subID].slotOrder[reelInfo[4 - subID].slotOrder.Length - 1 - lineInfo.winningIconIDs[subID]].canAnimate = true;
+                        winningSlots[12 - inSet + lineInfo.winningIconIDs[subID]] = "Destroy";   
                     }
                 }
                 
-                aLineInfo.winningIconIDs = new int[0];
+                lineInfo.winningIconIDs = new int[0];
             }
         }
         
         bool destroySymbols = false;
-        if (aPayout > 0)
+        if (winnings > 0)
         {
-            AddCoins(aPayout, true);
-            aPayout = 0;
+            AddCoins(winnings, true);
+            winnings = 0;
             destroySymbols = true;
         }
         
@@ -1126,8 +1126,8 @@ public class DropSlots : MonoBehaviour
     //Go invoke text updates on all the information.
     void UpdateText()
     {
-        foreach (DisplayInfo aDisplayInfo in displayInfo)
-            gameObject.SendMessage("Update" + aDisplayInfo.functionType.ToString(), aDisplayInfo.textObject);
+        foreach (DisplayInfo info in displayInfo)
+            gameObject.SendMessage("Update" + info.functionType.ToString(), info.textObject);
     }
 
     void UpdateLineCount(TextMesh text)
@@ -1215,14 +1215,14 @@ public class DropSlots : MonoBehaviour
             GUI.skin.label.fontSize = (int)linesInfo.lineNumberSize;
             
             Vector3 position = camera.WorldToScreenPoint(linesInfo.lineInfo[i].lineBoxPosition);
-            Vector2 aVector2 = new Vector2(position.x, Screen.height - position.y);
+            Vector2 screenPosition = new Vector2(position.x, Screen.height - position.y);
             
             GUI.color = linesInfo.lineInfo[i].thisColor;
-            GUI.DrawTexture(new Rect(aVector2.x - linesInfo.lineBoxSize.x / 2, aVector2.y - linesInfo.lineBoxSize.y / 2, linesInfo.lineBoxSize.x, linesInfo.lineBoxSize.y), linesInfo.lineBlock);
+            GUI.DrawTexture(new Rect(screenPosition.x - linesInfo.lineBoxSize.x / 2, screenPosition.y - linesInfo.lineBoxSize.y / 2, linesInfo.lineBoxSize.x, linesInfo.lineBoxSize.y), linesInfo.lineBlock);
             
-            int lNum = i + 1;
+            int lineNumber = i + 1;
             GUI.color = Color.black;
-            GUI.Label(new Rect(aVector2.x - linesInfo.lineBoxSize.x / 2, aVector2.y - linesInfo.lineBoxSize.y / 2, linesInfo.lineBoxSize.x, linesInfo.lineBoxSize.y), lNum.ToString());
+            GUI.Label(new Rect(screenPosition.x - linesInfo.lineBoxSize.x / 2, screenPosition.y - linesInfo.lineBoxSize.y / 2, linesInfo.lineBoxSize.x, linesInfo.lineBoxSize.y), lineNumber.ToString());
         }
         
         if (showPayTable)

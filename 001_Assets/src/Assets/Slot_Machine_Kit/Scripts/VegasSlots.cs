@@ -128,9 +128,9 @@ public class VegasSlots : MonoBehaviour{
         fadeValue = 1;
         if (userData!=null){
             exp = GameObject.Find("Exp Bar").GetComponent<SpriteRenderer>();
-            Vector3 plz = expbar.transform.localScale;
-            plz.x = exp.transform.localScale.x / 2;
-            expbar.transform.localScale = plz;
+            Vector3 expScale = expbar.transform.localScale;
+            expScale.x = exp.transform.localScale.x / 2;
+            expbar.transform.localScale = expScale;
         }
     }
 
@@ -163,9 +163,9 @@ public class VegasSlots : MonoBehaviour{
     }
     void Update() {
         if (exp != null) {
-            Vector3 plz = expbar.transform.localScale;
-            plz.x = exp.transform.localScale.x / 2;
-            expbar.transform.localScale = plz;
+            Vector3 expScale = expbar.transform.localScale;
+            expScale.x = exp.transform.localScale.x / 2;
+            expbar.transform.localScale = expScale;
         }
         if (BonusGameManager.active == true || gemble_manager.active == true || BonusWord.activeSelf)
             inBonusGame = true;
@@ -562,13 +562,13 @@ public class VegasSlots : MonoBehaviour{
         Array.Resize(ref faceSprites, reelInfo.Length * 3);
         for (int i = 0; i < reelInfo.Length; i++)
         {
-			int t = i * iconsPerReelDifference;
-			faceIcons[i * 3] = reelInfo[i].slotOrder[(iconsPerReel + (t)) - 1].ID;
-			faceSprites[i * 3] = (iconsPerReel + (t)) - 1;
-			faceIcons[i * 3 + 1] = reelInfo[i].slotOrder[(iconsPerReel + (t)) - 2].ID;
-			faceSprites[i * 3 + 1] = (iconsPerReel + (t)) - 2;
-			faceIcons[i * 3 + 2] = reelInfo[i].slotOrder[(iconsPerReel + (t)) - 3].ID;
-			faceSprites[i * 3 + 2] = (iconsPerReel + (t)) - 3;
+			int iconMoreCount = i * iconsPerReelDifference;
+			faceIcons[i * 3] = reelInfo[i].slotOrder[iconsPerReel + iconMoreCount - 1].ID;
+			faceSprites[i * 3] = iconsPerReel + iconMoreCount - 1;
+			faceIcons[i * 3 + 1] = reelInfo[i].slotOrder[iconsPerReel + iconMoreCount - 2].ID;
+			faceSprites[i * 3 + 1] = iconsPerReel + iconMoreCount - 2;
+			faceIcons[i * 3 + 2] = reelInfo[i].slotOrder[iconsPerReel + iconMoreCount - 3].ID;
+			faceSprites[i * 3 + 2] = iconsPerReel + iconMoreCount - 3;
         }
     }
 
@@ -590,8 +590,8 @@ public class VegasSlots : MonoBehaviour{
 
             if (i == faceIcons.Length - 1) {
                 if (Scattered >= 3) {
-                    int c = Scattered - 2;
-                    tempScatter = Scattered * c;
+                    int scatterMultiplier = Scattered - 2;
+                    tempScatter = Scattered * scatterMultiplier;
                 }
             }
         }
@@ -1068,9 +1068,9 @@ public class VegasSlots : MonoBehaviour{
         if (bonusInfo.bonusBackground.audio.isPlaying) //Stop the audio track if it's still playing
             bonusInfo.bonusBackground.audio.Stop();
         
-        foreach (ReelInfo m_reel in reelInfo)
+        foreach (ReelInfo tempReel in reelInfo)
         {
-            m_reel.reel.SetActive(true);
+            tempReel.reel.SetActive(true);
         }
 
 
@@ -1184,9 +1184,9 @@ public class VegasSlots : MonoBehaviour{
     {
         if (!lines)
         {
-            GameObject tempString = new GameObject();
-            tempString.name = "LineManager";
-            lines = tempString;
+            GameObject lineManager = new GameObject();
+            lineManager.name = "LineManager";
+            lines = lineManager;
         }
 
         GameObject tempLine = new GameObject();
@@ -1283,9 +1283,9 @@ public class VegasSlots : MonoBehaviour{
         
         for (int r = 0; r < reelInfo.Length; r++)
         {
-			int t = r * iconsPerReelDifference;
-			Array.Resize(ref reelInfo[r].slotOrder, iconsPerReel + t);
-			for (int s = 0; s < iconsPerReel + t; s++)
+			int iconMoreCount = r * iconsPerReelDifference;
+			Array.Resize(ref reelInfo[r].slotOrder, iconsPerReel + iconMoreCount);
+			for (int s = 0; s < iconsPerReel + iconMoreCount; s++)
             {
                 reelInfo[r].slotOrder[s] = new SlotInfo();
 
@@ -1306,11 +1306,11 @@ public class VegasSlots : MonoBehaviour{
                     for (; ; )
                     {
                         randomIntRange = UnityEngine.Random.Range(0, iconInfo.Length);
-                        float randomFloat = (int)iconInfo[randomIntRange].frequency + 1;
+                        float chance = (int)iconInfo[randomIntRange].frequency + 1;
 
                         float randomValue = UnityEngine.Random.value;
 
-                        if (1 / randomFloat > randomValue)
+                        if (1 / chance > randomValue)
                             break;
                     }
                     if (!iconsSet)
@@ -1341,7 +1341,7 @@ public class VegasSlots : MonoBehaviour{
                 reelInfo[r].slotOrder[s].sprite.transform.parent = reelInfo[r].reel.transform;
             }
             RepositionReel(r, -reelInfo[r].slotOrder[0].size.y);
-			int target = iconsPerReel + t-2;
+			int target = iconsPerReel + iconMoreCount-2;
             reelInfo[r].targetPosition = reelInfo[r].slotOrder[0].size.y * -target;
         }
         prevIconCount = iconsPerReel;
@@ -1407,12 +1407,12 @@ public class VegasSlots : MonoBehaviour{
                 GUI.DrawTexture(new Rect(position.x - linesInfo.lineBoxSize.x / 2, position.y - linesInfo.lineBoxSize.y / 2, linesInfo.lineBoxSize.x, linesInfo.lineBoxSize.y), linesInfo.lineBlock);
 
                 //Numbering the lines
-                int tempInt = i + 1;
+                int lineNumber = i + 1;
 
                 GUI.color = Color.black;
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                 GUI.skin.label.fontSize = (int)linesInfo.lineNumberSize;
-                GUI.Label(new Rect(position.x - 25, position.y - 25, 50, 50), tempInt.ToString());
+                GUI.Label(new Rect(position.x - 25, position.y - 25, 50, 50), lineNumber.ToString());
                 //Back to normal settings
                 GUI.skin.label.fontSize = 0;
             }
