@@ -59,7 +59,7 @@ public class Lobby : MonoBehaviour {
 	  	
 	public int icon_width;
     public int icon_height;
-	UserData userData1;
+	UserData userProfile;
 	public Texture slot_icon_bg;
 	int slot_icon_start_x;
 	int now_pos_x;
@@ -118,7 +118,7 @@ if( GameObject.Find("UserData(Clone)" ))
 		
 		BonusTime1.text=	PlayerPrefs.GetString("BonusTime1", "0");
 		// find the User profile
-		userData1=GameObject.Find("UserData(Clone)").GetComponent<UserData>();
+		userProfile=GameObject.Find("UserData(Clone)").GetComponent<UserData>();
 		
 		slot_icon_start_x=20;
 		candy_text.text=PlayerPrefs.GetInt("Candy").ToString();
@@ -178,10 +178,10 @@ public virtual	void Update(){
 				bonustext1.text=bonustext1.text + (System.Math.Max(0, (bonus_time_1- System.DateTime.Now.Ticks) / System.TimeSpan.TicksPerSecond ) % 60) + " s ";
 		}
 		// if the user profile is created
-		if(userData1 !=null)
+		if(userProfile !=null)
 		{
 			// Update coin amount
-			userData1.GetCoinUpdate();
+			userProfile.GetCoinUpdate();
 		}
 		
 		
@@ -212,10 +212,10 @@ public virtual	void Update(){
 		lobby_state.text="0";
 		
 			// if the user profile is created
-		if(userData1 !=null)
+		if(userProfile !=null)
 		{
 			// Stat details
-			userData1.GetExpUpdate();
+			userProfile.GetExpUpdate();
 			
 		}
 		}
@@ -244,14 +244,10 @@ public virtual	void Update(){
 		Rect Slot_Icon;
 		Rect lock_Icon;
         	// Only display slot icons if there is at least one slot available
-		int menu_start=0;
-		int menu_end =0;
 		if(slotData.Length > 0){
 		
-			menu_start=0;
-			menu_end=slotData.Length;
 			
-			for (int i = menu_start; i < menu_end; i++) {
+			for (int i = 0; i < slotData.Length; i++) {
 				
 				
 
